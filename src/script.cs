@@ -252,6 +252,10 @@ public class script : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        // sets the different mode handling from the platform the game runs on
+        mobileVersion = Application.isMobilePlatform;
+        browserVersion = Application.platform == RuntimePlatform.WebGLPlayer;
+
         setResolution();
 
         gamePanel.SetActive(false);
