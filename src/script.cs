@@ -997,6 +997,10 @@ public class script : MonoBehaviour
         // drawn.
         gingerbreadPositions = new List<int>();
 
+        // forgets the selection, which would otherwise restore the colors of the old drawing
+        previouslySelected.Clear();
+        previousColors.Clear();
+
         for (int i = 0; i < 2; i++)
         {
             gingerbreadPositions.Add(0);
