@@ -86,21 +86,16 @@ public class Player
         return "";
     }
 
+    // the active children of a transform
+    static IEnumerable<GameObject> Children(Transform parent)
+    {
+        return Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).gameObject).Where(child => child.activeSelf);
+    }
+
     // the active objects below a transform, depth first
     static IEnumerable<GameObject> Objects(Transform parent)
     {
-        for (int i = 0; i < parent.childCount; i++)
-        {
-            GameObject child = parent.GetChild(i).gameObject;
-            if (child.activeSelf)
-            {
-                yield return child;
-                foreach (GameObject below in Objects(child.transform))
-                {
-                    yield return below;
-                }
-            }
-        }
+        return Children(parent).SelectMany(child => Objects(child.transform).Prepend(child));
     }
 
     static bool HasArea(Component component)
@@ -110,7 +105,7 @@ public class Player
 
     static List<string> Labels(Button button)
     {
-        return Objects(button.transform).Where(o => o.transform.parent == button.transform).Select(o => o.GetComponent<Text>()?.text).Where(text => !string.IsNullOrEmpty(text)).ToList();
+        return Children(button.transform).Select(o => o.GetComponent<Text>()?.text).Where(text => !string.IsNullOrEmpty(text)).ToList();
     }
 
     string Show()
@@ -132,7 +127,8 @@ public class Player
             if (button != null && HasArea(button))
             {
                 bool locked = Objects(shown.transform).Any(o => o.name == "lock" && HasArea(o.transform));
-                buttons.Add((Labels(button).Count > 0 ? string.Join(" ", Labels(button)) : shown.name) + (locked ? " (locked)" : ""));
+                List<string> labels = Labels(button);
+                buttons.Add((labels.Count > 0 ? string.Join(" ", labels) : shown.name) + (locked ? " (locked)" : ""));
             }
             else if (input != null)
             {
@@ -149,7 +145,7 @@ public class Player
         if (game.gamePanel.activeSelf)
         {
             screen.AppendLine("gingerbreads:");
-            foreach (GameObject piece in Objects(game.gingerbreadsPanel.transform).Where(o => o.transform.parent == game.gingerbreadsPanel.transform && HasArea(o.transform)))
+            foreach (GameObject piece in Children(game.gingerbreadsPanel.transform).Where(o => HasArea(o.transform)))
             {
                 screen.AppendLine((piece.transform.GetChild(3).gameObject.activeSelf ? "> " : "  ") + string.Join(" ", Labels(piece.GetComponent<Button>())));
             }
