@@ -151,7 +151,7 @@ public class Player
             }
 
             // one character a tile: # uncut, . cut, o lit white, x lit red
-            List<Image> tiles = Objects(game.tilesPanel.transform).Select(o => o.GetComponent<Image>()).Where(tile => tile != null && tile != game.exampleTile).ToList();
+            List<Image> tiles = Objects(game.tilesPanel.transform).Select(o => o.GetComponent<Image>()).Where(tile => tile != game.exampleTile).ToList();
             int massSize = (int)Math.Sqrt(tiles.Count);
             screen.AppendLine("mass:");
             for (int i = 0; i < tiles.Count; i++)

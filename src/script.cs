@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -389,7 +390,7 @@ public class script : MonoBehaviour
             menuButtons[menuButtonsAmount].gameObject.SetActive(false);
 
             // destroys the buttons
-            DestroyImmediate(menuButtons[menuButtonsAmount]);
+            DestroyImmediate(menuButtons[menuButtonsAmount].gameObject);
 
             // calls the remove function, at this list index that we validated again in the loop - making sure that only the important buttons are left in the list, making it easy to iterate through just the new buttons
             menuButtons.RemoveAt(menuButtonsAmount);
@@ -775,7 +776,7 @@ public class script : MonoBehaviour
         // lists are replaced because they point to the destroyed tiles.
         for (int i = 0; i < tiles.Count; i++)
         {
-            DestroyImmediate(tiles[i]);
+            DestroyImmediate(tiles[i].gameObject);
         }
 
         tiles = new List<Image>();
@@ -1124,7 +1125,7 @@ public class script : MonoBehaviour
             ingameButtons[inGameButtonsAmount].gameObject.SetActive(false);
 
             // destroys the buttons
-            DestroyImmediate(ingameButtons[inGameButtonsAmount]);
+            DestroyImmediate(ingameButtons[inGameButtonsAmount].gameObject);
 
             // calls the remove function, at this list index that we validated again in the loop - making sure that only the important buttons are left in the list, making it easy to iterate through just the new buttons
             ingameButtons.RemoveAt(inGameButtonsAmount);
@@ -1232,7 +1233,7 @@ public class script : MonoBehaviour
         {
             foreach (Image i in iconPixels)
             {
-                DestroyImmediate(i);
+                DestroyImmediate(i.gameObject);
             }
 
             // resets the list too
@@ -1820,8 +1821,8 @@ public class script : MonoBehaviour
     // adds new gingerbread in the editor
     public void addGingerbread()
     {
-        // only adds the gingerbread if something has been drawn
-        if (gingerbreadPositions.Count != 2)
+        // only adds the gingerbread if something has been drawn and the amount is a number
+        if (gingerbreadPositions.Count != 2 && int.TryParse(amountInput.GetComponent<TMP_InputField>().text, out int amount))
         {
             // clones that array
             List<int> gingerbreadClone = new List<int>();
@@ -1835,7 +1836,7 @@ public class script : MonoBehaviour
             gingerbreads.Add(gingerbreadClone);
 
             // adds amount and name to the lists
-            gingerbreadAmounts.Add(int.Parse(amountInput.GetComponent<TMP_InputField>().text));
+            gingerbreadAmounts.Add(amount);
             gingerbreadNames.Add(nameInput.GetComponent<TMP_InputField>().text);
 
             // updates the panel
@@ -1884,6 +1885,12 @@ public class script : MonoBehaviour
     // okay button changes the level's dialogue
     public void okayClicked()
     {
+        // the dialogue is sliding away after its last line
+        if (dialogueEndAnimationFrame != 0)
+        {
+            return;
+        }
+
         // gets the id of the dialogue by adding one
         dialogueId++;
 
@@ -1917,9 +1924,9 @@ public class script : MonoBehaviour
     // when the player has clicked 'Load' while in the loadCustomLevelPanel
     public void loadClicked()
     {
-        // The text is used as a level code only if it is longer than one character. Otherwise the
-        // load panel closes.
-        if (levelCodeInputText.GetComponent<TextMeshProUGUI>().text.Length > 1)
+        // The text is used as a level code only if it is a whole one, with a mass size above 0 and
+        // at least one gingerbread. Otherwise the load panel closes.
+        if (Regex.IsMatch(levelCodeInputText.GetComponent<TextMeshProUGUI>().text, @"^\d*[1-9]\d*\|(((-?\d+\|-?\d+\|)+;-?\d+;[^;]*;)+!)+&"))
         {
             // plays the custom level
             playLevel(0, levelCodeInputText.GetComponent<TextMeshProUGUI>().text);

@@ -38,10 +38,10 @@ namespace UnityEngine
             return copy;
         }
 
+        // takes the game object, with its children, out of the scene
         public static void DestroyImmediate(Object obj)
         {
-            Component component = (Component)obj;
-            component.gameObject.components.Remove(component);
+            ((GameObject)obj).transform.SetParent(null, false);
         }
     }
 

@@ -93,6 +93,7 @@ public class JobTests : Play
         Do("click Restart\ntick 30");
         Assert.Contains("> 3 Plastic Brick", Do("show"));
         Assert.DoesNotContain(".", MassAfterLeaving());
+        Assert.Equal(1 + 36, player.game.tilesPanel.transform.childCount);
 
         SolveLevelTwo();
         Do("click Next Level\ntick 30");
@@ -139,7 +140,7 @@ public class JobTests : Play
         Do("click Add");
         Assert.DoesNotContain("gingerbreads:\n  ", Do("show"));
         Cut(5, 4, 9);
-        Do("type nameInput Domino\ntype amountInput 2\ntype sizeInput 2\nclick Add");
+        Assert.Equal("", Do("type nameInput Domino\ntype amountInput \nclick Add\ntype amountInput 2\ntype sizeInput 2\nclick Add"));
         Assert.Contains("gingerbreads:\n  2 Domino\n", Do("show"));
         Do("mouse 0 0\ntick\nclick New\n" + Over(0, 0, 9) + "\ntick");
         Assert.Equal(1, MassAfterLeaving().Count(c => c == '.'));
