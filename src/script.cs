@@ -610,13 +610,13 @@ public class script : MonoBehaviour
                     }
 
                     // iterates through all of the previously selected tiles and makes then not selected
-                    int idem = 0;
+                    int index = 0;
                     // Restores last tick's highlight before computing the new one, so tiles only
                     // look highlighted while they are under the cursor.
                     foreach (Image i in previouslySelected)
                     {
-                        i.GetComponent<Image>().color = previousColors[idem];
-                        idem++;
+                        i.GetComponent<Image>().color = previousColors[index];
+                        index++;
                     }
 
                     // clears them and resets them
@@ -753,11 +753,11 @@ public class script : MonoBehaviour
                 removedSelection = true;
 
                 // iterates through all of the previously selected tiles and makes then not selected
-                int idem = 0;
+                int index = 0;
                 foreach (Image i in previouslySelected)
                 {
-                    i.GetComponent<Image>().color = previousColors[idem];
-                    idem++;
+                    i.GetComponent<Image>().color = previousColors[index];
+                    index++;
                 }
             }
         }
@@ -1009,7 +1009,7 @@ public class script : MonoBehaviour
     }
 
     // loads up the gingerbread panel
-    void loadGingerbreadPanel(int levelId, int id, string levelCode)
+    void loadGingerbreadPanel(int levelId, int numbersIter, string levelCode)
     {
         // resets the gingerbreadButtons
         gingerbreadButtons = new List<Button>();
@@ -1043,75 +1043,75 @@ public class script : MonoBehaviour
         if (levelId != -1)
         {
             // associates a few lists with a gingerbread, so that we have a list of potential gingerbreads and their amounts
-            while (levelCode[id] != '&' && levelId != -1)
+            while (levelCode[numbersIter] != '&' && levelId != -1)
             {
                 // adds a new gingerbread
-                while (levelCode[id] != '!')
+                while (levelCode[numbersIter] != '!')
                 {                   
                     // uses a loop to read the positions to the end
                     List<int> positions = new List<int>();
 
                     // gets the position of the gingerbread
-                    while (levelCode[id] != ';')
+                    while (levelCode[numbersIter] != ';')
                     {
                         // reads one number of the position
                         string position = "";
 
-                        while (levelCode[id] != '|')
+                        while (levelCode[numbersIter] != '|')
                         {
-                            position += levelCode[id];
-                            id++;
+                            position += levelCode[numbersIter];
+                            numbersIter++;
                         }
 
                         // int.Parse accepts the leading '-' of negative offsets such as "-1".
                         positions.Add(int.Parse(position));
 
                         // skips the '|' character
-                        id++;
+                        numbersIter++;
                     }
 
                     // saves the gingerbread to the list
                     gingerbreads.Add(positions);
 
                     // Skips the ';' that ends the position list.
-                    id++;
+                    numbersIter++;
 
                     // reads the amount
                     string amount = "";
 
                     // loads up the amount of how many of these gingerbreads can be placed on the mass 
-                    while (levelCode[id] != ';')
+                    while (levelCode[numbersIter] != ';')
                     {
-                        amount += levelCode[id];
+                        amount += levelCode[numbersIter];
 
-                        id++;
+                        numbersIter++;
                     }
 
                     // appends the amount to the gingerbreadAmounts list
                     gingerbreadAmounts.Add(int.Parse(amount));
 
-                    id++;
+                    numbersIter++;
 
                     // reads the name
                     string name = "";
 
                     // looks for the end of the name
-                    while (levelCode[id] != ';')
+                    while (levelCode[numbersIter] != ';')
                     {
-                        name += levelCode[id];
+                        name += levelCode[numbersIter];
 
-                        id++;
+                        numbersIter++;
                     }
 
                     // Skips the ';' after the name. The '!' is then seen by the enclosing while.
-                    id++;
+                    numbersIter++;
 
                     // appends the name to the gingerbreadNames list
                     gingerbreadNames.Add(name);
                 }
 
                 // skips the '!' character
-                id++;
+                numbersIter++;
             }
         }
 
@@ -1223,13 +1223,13 @@ public class script : MonoBehaviour
         }
 
         // true if the icons must be redrawn
-        bool editorMode = !addedIcons;
+        bool redrawIcons = !addedIcons;
 
         // makes sure the gingerbreads aren't added multiple times
         addedIcons = true;
 
-        // if editor mode -> removes all iconPixels
-        if (editorMode)
+        // if the icons must be redrawn -> removes all iconPixels
+        if (redrawIcons)
         {
             foreach (Image i in iconPixels)
             {
@@ -1267,12 +1267,12 @@ public class script : MonoBehaviour
             }
 
             // adds in the gingerbread icon
-            if (editorMode)
+            if (redrawIcons)
             {
                 // The bounds start at 0, so the centre 0,0 is always inside the box even if no
                 // tile sits there.
-                int min = 0;
-                int max = 0;
+                int minX = 0;
+                int maxX = 0;
 
                 int minY = 0;
                 int maxY = 0;
@@ -1281,15 +1281,15 @@ public class script : MonoBehaviour
                 for (int j = 0; j < gingerbreads[i + gingerbreadScroll].Count; j += 2)
                 {
                     // even indexes are x positions
-                    if (gingerbreads[i + gingerbreadScroll][j] < min)
+                    if (gingerbreads[i + gingerbreadScroll][j] < minX)
                     {
                         // new minimum x position
-                        min = gingerbreads[i + gingerbreadScroll][j];
+                        minX = gingerbreads[i + gingerbreadScroll][j];
                     }
-                    else if (gingerbreads[i + gingerbreadScroll][j] > max)
+                    else if (gingerbreads[i + gingerbreadScroll][j] > maxX)
                     {
                         // new maximum x position
-                        max = gingerbreads[i + gingerbreadScroll][j];
+                        maxX = gingerbreads[i + gingerbreadScroll][j];
                     }
 
                     if (gingerbreads[i + gingerbreadScroll][j + 1] < minY)
@@ -1305,7 +1305,7 @@ public class script : MonoBehaviour
                 }
  
                 // determines print size, this will print 1 blank space on each side and give a whole number amount of spaces in total -> sets the area in which the pictures should be printed
-                int lengthX = (min * -1) + max + 1;
+                int lengthX = (minX * -1) + maxX + 1;
                 int lengthY = (minY * -1) + maxY + 1;
 
                 int length = 0;
@@ -1516,10 +1516,10 @@ public class script : MonoBehaviour
     }
 
     // every time we transition between menuPanel and gamePanel (the panelId tells which one we want to be shown, gamePanel - 1 and menuPanel - 0)
-    public void startTransition(int id)
+    public void startTransition(int panelId)
     {
         // panel to be activated
-        place = id;
+        place = panelId;
 
         // enables the transition panel
         transitionFrame = 30;
@@ -1528,7 +1528,7 @@ public class script : MonoBehaviour
         transitionPanel.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
 
         // disables load custom level button and the input if we go back to the main menu
-        if (id == 0)
+        if (panelId == 0)
         {
             loadCustomLevelPanel.SetActive(false);
             loadCustomLevelButton.gameObject.SetActive(true);
