@@ -457,7 +457,7 @@ public class script : MonoBehaviour
         // 1.
         if (Screen.height / 9 >= Screen.width / 16)
         {
-            menuPanel.transform.localScale = new Vector3((float)Screen.width / 1920.0f, (float)Screen.width / 1920.0f, 0);
+            menuPanel.transform.localScale = new Vector3(Screen.width / 1920.0f, Screen.width / 1920.0f, 0);
 
             // sets orthographic size to a bigger number if it needs to preventing the background from ever cutting off the screen
             while (Screen.height / 9 >= Screen.width * mainCamera.orthographicSize / 5f / 16)
@@ -469,7 +469,7 @@ public class script : MonoBehaviour
         }
         else
         {
-            menuPanel.transform.localScale = new Vector3((float)Screen.height / 1080.0f, (float)Screen.height / 1080.0f, 0);
+            menuPanel.transform.localScale = new Vector3(Screen.height / 1080.0f, Screen.height / 1080.0f, 0);
         }
 
         // The game and transition panels copy the menu's scale and position. All later layout
@@ -1439,7 +1439,7 @@ public class script : MonoBehaviour
         if (currentlyPlaying != -1)
         {
             // Integer truncation. For example, 9 of 36 tiles left gives 100 - 25 = 75%.
-            int percent = 100 - (int)((((float)tilesLeft / (float)tilesTotal) * 100));
+            int percent = 100 - (int)((((float)tilesLeft / tilesTotal) * 100));
 
             percentageText.GetComponent<TextMeshProUGUI>().text = percent.ToString() + "%";
             percentageTextShade.GetComponent<TextMeshProUGUI>().text = percent.ToString() + "%";
@@ -1556,7 +1556,7 @@ public class script : MonoBehaviour
             {
                 // Frames 30 down to 16 raise alpha toward opaque. For example, frame 20 gives 1 -
                 // 5/15 = 0.67.
-                transitionPanel.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f - ((float)((transitionFrame - 15) / 15f)));
+                transitionPanel.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f - ((transitionFrame - 15) / 15f));
             }
             else
             {
@@ -1577,7 +1577,7 @@ public class script : MonoBehaviour
                 }
                 
                 // fades one panel into
-                transitionPanel.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f - ((float)((15 - transitionFrame) / 15f)));
+                transitionPanel.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f - ((15 - transitionFrame) / 15f));
             }
 
             transitionFrame--;
@@ -1620,9 +1620,7 @@ public class script : MonoBehaviour
                 break;
             case 3:
                 // dialogue panel buttons which is defined there as the okay button
-                List<Button> listTemp = new List<Button>();
-                listTemp.Add(okayButton);
-                varyingList = listTemp;
+                varyingList = new List<Button> { okayButton };
                 varyingHover = buttonHoverDialogue;
                 break;
         }
